@@ -23,5 +23,11 @@ namespace GARTATRO.Utils.Collections
         /// 要素を変更可能かどうかを取得
         /// </summary>
         bool CanSet { get; }
+
+        /// <summary>
+        /// 指定したインデックスの要素を取得または設定
+        /// </summary>
+        /// <param name="index">インデックス</param>
+        TItem this[TIndex index] { get; set; }
     }
 }

@@ -50,6 +50,10 @@ namespace GARTATRO.Utils.Collections
 				_o = obj;
 			}
 
+			public StringListItem(string s) : this(s, null)
+			{
+			}
+
 			public string Str { get { return _s; } set { _s = value; } }
 			public object Obj { get { return _o; } set { _o = value; } }
 		}
