@@ -173,7 +173,7 @@ namespace GARTATRO.Utils.Forms {
                 _text = value;
             }
             get {
-                return _text;
+                return _text ?? "";
             }
         }
 
