@@ -1305,7 +1305,7 @@ namespace GARTATRO.Utils.Collections
 			SetTextString(encoding.GetString(data));
 			data = null;
 
-			return default(Encoding);
+			return encoding;
 		}
 		#endregion
 
