@@ -50,9 +50,9 @@ namespace GARTATRO.Utils.Tests
 
 			list.Delete(0);
 			list.Exchange(0, 1);
-			list.Move(0, 1);
-			Assert.Equal("b,y,a,d,c,e", list.CommaText);
-			Assert.Equal(2, list.IndexOfObject(tag));
+			list.Move(2, 0);
+			Assert.Equal("a,b,y,d,c,e", list.CommaText);
+			Assert.Equal(0, list.IndexOfObject(tag));
 			Assert.Equal(3, list.IndexOf("d"));
 
 			list.Sort();
