@@ -115,13 +115,15 @@ namespace GARTATRO.Utils.Tests
 		}
 
 		[Fact]
-		public void MoveToALaterIndexInsertsBeforeTheTarget()
+		public void MovePutsTheItemAtNewIndex()
 		{
 			StringList list = ListOf("a", "b", "c", "d", "e");
 			list.Move(1, 4);
-			Assert.Equal("a,c,d,b,e", list.CommaText);
-			list.Move(3, 0);
-			Assert.Equal("b,a,c,d,e", list.CommaText);
+			Assert.Equal("a,c,d,e,b", list.CommaText);
+			list.Move(0, 1);
+			Assert.Equal("c,a,d,e,b", list.CommaText);
+			list.Move(4, 0);
+			Assert.Equal("b,c,a,d,e", list.CommaText);
 		}
 
 		[Fact]
@@ -249,7 +251,7 @@ namespace GARTATRO.Utils.Tests
 		}
 
 		[Fact]
-		public void TextSplitsEveryLineBreakAndJoinsWithNewLine()
+		public void TextSplitsEveryLineBreakAndJoinsWithLineBreak()
 		{
 			StringList list = new StringList(false);
 			Func<string> events = CountEvents(list);
@@ -258,6 +260,8 @@ namespace GARTATRO.Utils.Tests
 			Assert.Equal(new[] { "a", "b", "c", "d" }, list.BaseList.ConvertAll(i => i.Str));
 			Assert.Equal(String.Join(Environment.NewLine, "a", "b", "c", "d"), list.Text);
 			Assert.Equal("1/1", events());
+			list.LineBreak = ";";
+			Assert.Equal("a;b;c;d", list.Text);
 		}
 
 		#endregion

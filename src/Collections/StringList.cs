@@ -613,8 +613,7 @@ namespace GARTATRO.Utils.Collections
 					foreach (var strListItem in _list)
 						list.Add(strListItem.Str);
 				}
-				// Lines are joined with Environment.NewLine, not LineBreak.
-				return String.Join(Environment.NewLine, list.ToArray());
+				return String.Join(_newLine, list.ToArray());
 			}
 			set
 			{
@@ -1232,9 +1231,6 @@ namespace GARTATRO.Utils.Collections
 			OnChanging(new EventArgs());
 
 			StringListItem old = _list[curIndex];
-			// Removing curIndex first shifts later items down by one, so a forward target is
-			// pulled back. Moving 1 to 4 inserts at 3.
-			if (curIndex < newIndex) newIndex--;
 			_list.RemoveAt(curIndex);
 
 			_list.Insert(newIndex, old);
