@@ -62,6 +62,9 @@ namespace GARTATRO.Utils.Tests
 			Assert.False(list.Equals(ListOf("a", "b")));
 			Assert.Equal("9/9", events());
 
+			list.AddStrings(list);
+			Assert.Equal("a,b,c,d,e,y,a,b,c,d,e,y", list.CommaText);
+
 			list.Clear();
 			Assert.Equal(0, list.Count);
 		}
@@ -225,6 +228,9 @@ namespace GARTATRO.Utils.Tests
 			list.Add("p,q");
 			list.Add("");
 			Assert.Equal("a,b,\"c\"\"d\",\"x y\",\"p,q\",", list.CommaText);
+
+			list.CommaText = ",,a";
+			Assert.Equal(",,a", list.CommaText);
 		}
 
 		[Fact]

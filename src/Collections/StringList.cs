@@ -715,12 +715,14 @@ namespace GARTATRO.Utils.Collections
 
 			if (_list != null)
 			{
+				bool isFirst = true;
 				foreach (var strListItem in _list)
 				{
 					// The delimiter is written before every item but the first, so there is none
 					// at the end.
-					if (sb.Length > 0)
+					if (!isFirst)
 						sb.Append(delimit);
+					isFirst = false;
 
 					if (strListItem.Str.IndexOf(" ", StringComparison.Ordinal) > -1 ||
 						strListItem.Str.IndexOf(new String(delimit, 1), StringComparison.Ordinal) > -1 ||
@@ -1034,8 +1036,10 @@ namespace GARTATRO.Utils.Collections
 			OnChanging(new EventArgs());
 
 			// Copies strings and object references from s without the duplicate check or
-			// re-sorting. Both lists then reference the same objects.
-			for (int i = 0; i <= s.Count - 1; i++)
+			// re-sorting. Both lists then reference the same objects. The count is taken first,
+			// so s may be this list itself.
+			int count = s.Count;
+			for (int i = 0; i <= count - 1; i++)
 				_list.Add(new StringListItem(s.Strings[i], s.Objects[i]));
 
 			OnChanged(new EventArgs());
@@ -1403,7 +1407,13 @@ namespace GARTATRO.Utils.Collections
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			// Built from the strings ignoring case, so lists that Equals finds equal under
+			// either case rule get the same hash.
+			int hash = 0;
+			if (_list != null)
+				foreach (var strListItem in _list)
+					hash = hash * 31 + StringComparer.OrdinalIgnoreCase.GetHashCode(strListItem.Str ?? "");
+			return hash;
 		}
 		#endregion
 
