@@ -66,6 +66,15 @@ namespace GARTATRO.Utils.Tests
 		}
 
 		[Fact]
+		public void OnlyAcceptingScannersVoteAndUtf8WinsATie()
+		{
+			// The half-width kana pair up as EUC-JP until the kanji's Shift_JIS lead byte 8A.
+			Assert.Equal(932, Encoding.GetEncoding(Bytes(932, "ｱｲｳｴｵｶ漢")).CodePage);
+			// E3 81 82 E3 81 84 is also three Shift_JIS pairs: 6 against 6.
+			Assert.Equal(65001, Encoding.GetEncoding(Bytes(65001, "あい")).CodePage);
+		}
+
+		[Fact]
 		public void FileNameOverloadReadsTheFile()
 		{
 			string path = Path.GetTempFileName();

@@ -284,9 +284,9 @@ namespace GARTATRO.Utils.Text
                     // 3B=1110xxxx 10xxxxxx 10xxxxxx
                     byte chr2 = bytes[i + 1];
                     byte chr3 = bytes[i + 2];
-                    // Sets bomFlag wherever EF BB BF occurs, not only at offset 0. These three
-                    // bytes also count toward utf8 like any other 3-byte sequence.
-                    if ((chr1 == 0xef) && (chr2 == 0xbb) && (chr3 == 0xbf))
+                    // Sets bomFlag only for EF BB BF at offset 0. Elsewhere these bytes are an
+                    // ordinary 3-byte sequence. Both count toward utf8.
+                    if ((i == 0) && (chr1 == 0xef) && (chr2 == 0xbb) && (chr3 == 0xbf))
                     {
                         bomFlag = true;
                         i += 2;
@@ -400,11 +400,14 @@ namespace GARTATRO.Utils.Text
             int euc = 0;
             bool bomFlag = false;
 
-            // All three scanners always run. Each count holds the multibyte bytes seen before that
-            // scanner stopped, even when it returned false.
+            // All three scanners always run. A scanner that returned false gets -1, so it loses
+            // to every scanner that accepted the buffer.
             bool isUTF8 = IsUTF8(bytes, ref utf8, ref bomFlag);
             bool isSjis = IsSJIS(bytes, ref sjis);
             bool isEuc = IsEUC(bytes, ref euc);
+            if (!isUTF8) utf8 = -1;
+            if (!isSjis) sjis = -1;
+            if (!isEuc) euc = -1;
 
             // いずれかの文字コードとして妥当な場合
             if (isUTF8 ||
@@ -412,9 +415,9 @@ namespace GARTATRO.Utils.Text
                  isEuc
                )
             {
-                // A count must be strictly greater than both others to win. Counts from a scanner
-                // that returned false still take part, because the flags only gate this block as a
-                // whole. Example: sjis = 6, euc = 6, utf8 = 0 matches no branch and returns null.
+                // EUC-JP and Shift_JIS must be strictly greater than both others to win; UTF-8 also
+                // wins a tie. Example: sjis = 6, euc = 6, utf8 = -1 matches no branch and returns
+                // null.
                 if ((euc > sjis) && (euc > utf8))
                 {
                     // 51932 is EUC-JP.
@@ -425,7 +428,7 @@ namespace GARTATRO.Utils.Text
                     // 932 is Shift_JIS.
                     return System.Text.Encoding.GetEncoding(932);
                 }
-                else if ((utf8 > euc) && (utf8 > sjis))
+                else if ((utf8 >= euc) && (utf8 >= sjis))
                 {
                     if (bomFlag)
                     {
@@ -440,8 +443,8 @@ namespace GARTATRO.Utils.Text
                 }
             }
 
-            // Returned when no scanner accepts the buffer or the top counts tie; callers must
-            // handle null.
+            // Returned when no scanner accepts the buffer or EUC-JP and Shift_JIS tie at the top;
+            // callers must handle null.
             return null;
         }
     }
