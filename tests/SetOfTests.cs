@@ -76,6 +76,8 @@ namespace GARTATRO.Utils.Tests
 			Assert.True(new SetOf<int>(1, 2) == new SetOf<int>(2, 1));
 			Assert.False(new SetOf<int>(1, 2) == new SetOf<int>(1, 3));
 			Assert.False(new SetOf<int>(1, 2) == new SetOf<int>(1, 2, 3));
+			Assert.True(new SetOf<int>(1, 2).Equals(new SetOf<int>(2, 1)));
+			Assert.Contains(new SetOf<int>(2, 1), new HashSet<SetOf<int>> { new SetOf<int>(1, 2) });
 		}
 	}
 }

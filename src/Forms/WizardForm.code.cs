@@ -346,7 +346,7 @@ namespace GARTATRO.Utils.Forms {
 		private Color _hForeColor;
 		/// <summary>ヘッダの文字色を取得または設定します。</summary>
 		[Description("ヘッダの文字の色です。")]
-		[DefaultValue(typeof(SystemColors), "ControlText")]
+		[DefaultValue(typeof(Color), "ControlText")]
 		public Color HeaderForeColor {
 			get { return _hForeColor; }
 			set {

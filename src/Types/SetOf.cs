@@ -296,7 +296,8 @@ namespace GARTATRO.Utils.Types
 
         public override bool Equals(object obj)
         {
-            if (!base.Equals(obj))
+            // Compares content through ==, so separately built sets with the same elements are equal.
+            if (!(obj is SetOf<T>))
             {
                 return false;
             }
@@ -308,7 +309,13 @@ namespace GARTATRO.Utils.Types
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Order-independent, so sets that == finds equal get the same hash.
+            int hash = 0;
+            foreach (T value in _set.Keys)
+            {
+                hash ^= value.GetHashCode();
+            }
+            return hash;
         }
         #endregion
 
