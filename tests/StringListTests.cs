@@ -31,7 +31,7 @@ namespace GARTATRO.Utils.Tests
 			return () => changing + "/" + changed;
 		}
 
-		#region J6 editing
+		#region editing
 
 		[Fact]
 		public void StringListEditing()
@@ -164,7 +164,7 @@ namespace GARTATRO.Utils.Tests
 
 		#endregion
 
-		#region J7 name=value
+		#region name=value
 
 		[Fact]
 		public void NameValuePairsByNameAndByIndex()
@@ -215,7 +215,7 @@ namespace GARTATRO.Utils.Tests
 
 		#endregion
 
-		#region J8 delimited and line text
+		#region delimited and line text
 
 		[Fact]
 		public void CommaTextParsesAndQuotes()
@@ -272,7 +272,7 @@ namespace GARTATRO.Utils.Tests
 
 		#endregion
 
-		#region J9 load and save
+		#region load and save
 
 		[Fact]
 		public void LoadsAShiftJisFileByDefaultAndReturnsItsEncoding()
