@@ -37,7 +37,7 @@ namespace GARTATRO.Utils.Text
         /// </summary>
         static bool IsJis(byte[] bytes)
         {
-            int num = bytes.Length;
+            int len = bytes.Length;
 
             for (int i = 0; i <= (bytes.Length - 1); i++)
             {
@@ -49,9 +49,9 @@ namespace GARTATRO.Utils.Text
                     return false;
                 }
 
-                // This guard keeps i + 2 inside the buffer. For a 3-byte buffer, num - 2 is 1, so
+                // This guard keeps i + 2 inside the buffer. For a 3-byte buffer, len - 2 is 1, so
                 // only i = 0 is tested.
-                if (i < (num - 2))
+                if (i < (len - 2))
                 {
                     // JIS X 0201-1976 1バイト系 ESC/(B
                     // ISO/IEC 646          1バイト系 ESC/(B
@@ -89,7 +89,7 @@ namespace GARTATRO.Utils.Text
                     }
                 }
 
-                if (i < (num - 3))
+                if (i < (len - 3))
                 {
                     // JIS X 0212-1990 2バイト系 ESC$(D
                     byte chr1 = bytes[i + 1];
@@ -104,7 +104,7 @@ namespace GARTATRO.Utils.Text
 
                 // The six-byte sequence needs i + 5 in range, so it can only match when at least
                 // six bytes remain.
-                if (i < (num - 5))
+                if (i < (len - 5))
                 {
                     // JIS X 0208-1990 2バイト系 ESC&@ESC$B
                     byte chr1 = bytes[i + 1];
@@ -130,7 +130,7 @@ namespace GARTATRO.Utils.Text
         /// </summary>
         static bool IsSJIS(byte[] bytes, ref int sjis)
         {
-            int num = bytes.Length;
+            int len = bytes.Length;
             for (int i = 0; i <= (bytes.Length - 1); i++)
             {
                 byte chr1 = bytes[i];
@@ -145,7 +145,7 @@ namespace GARTATRO.Utils.Text
 
                 // A lead byte in the last position has no trail byte, so the buffer is rejected
                 // instead of being read past its end.
-                if (!((i < (num - 1)) &&
+                if (!((i < (len - 1)) &&
                       (
                         ((0x81 <= chr1) && (chr1 <= 0x9F)) ||
                         ((0xE0 <= chr1) && (chr1 <= 0xFC))
@@ -181,7 +181,7 @@ namespace GARTATRO.Utils.Text
         /// </summary>
         static bool IsEUC(byte[] bytes, ref int euc)
         {
-            int num = bytes.Length;
+            int len = bytes.Length;
             for (int i = 0; i <= (bytes.Length - 1); i++)
             {
                 byte chr1 = bytes[i];
@@ -192,7 +192,7 @@ namespace GARTATRO.Utils.Text
                 }
 
                 // EUC （拡張漢字）
-                if ((i < (num - 1)) &&
+                if ((i < (len - 1)) &&
                      ((0xa1 <= chr1) && (chr1 <= 0xfe))
                    )
                 {
@@ -205,7 +205,7 @@ namespace GARTATRO.Utils.Text
                         continue;
                     }
                 }
-                else if ((i < (num - 1)) &&
+                else if ((i < (len - 1)) &&
                           (chr1 == 0x8e)
                         )
                 {
@@ -221,7 +221,7 @@ namespace GARTATRO.Utils.Text
 
                 // This is also reached when a 0xa1–0xfe lead byte has a bad second byte. That lead
                 // is not 0x8f, so it falls through to return false.
-                if ((i < (num - 2)) &&
+                if ((i < (len - 2)) &&
                      (chr1 == 0x8f)
                    )
                 {
@@ -250,7 +250,7 @@ namespace GARTATRO.Utils.Text
         /// </summary>
         static bool IsUTF8(byte[] bytes, ref int utf8, ref bool bomFlag)
         {
-            int num = bytes.Length;
+            int len = bytes.Length;
             for (int i = 0; i <= (bytes.Length - 1); i++)
             {
                 byte chr1 = bytes[i];
@@ -260,7 +260,7 @@ namespace GARTATRO.Utils.Text
                     continue;
                 }
 
-                if ((i < (num - 1)) &&
+                if ((i < (len - 1)) &&
                       (
                         ((0xc0 <= chr1) && (chr1 <= 0xdf))
                       )
@@ -277,7 +277,7 @@ namespace GARTATRO.Utils.Text
                         continue;
                     }
                 }
-                if ((i < (num - 2)) &&
+                if ((i < (len - 2)) &&
                         ((0xe0 <= chr1) && (chr1 <= 0xef))
                    )
                 {
@@ -302,7 +302,7 @@ namespace GARTATRO.Utils.Text
                         continue;
                     }
                 }
-                if ((i < (num - 3)) &&
+                if ((i < (len - 3)) &&
                         ((0xf0 <= chr1) && (chr1 <= 0xf7))
                    )
                 {
