@@ -681,8 +681,8 @@ namespace GARTATRO.Utils.Collections
 			// elements were added.
 			if (collection != null)
 			{
-				foreach (string i in collection)
-					_list.Add(new StringListItem(i, null));
+				foreach (string s in collection)
+					_list.Add(new StringListItem(s, null));
 			}
 		}
 		#endregion
@@ -970,8 +970,8 @@ namespace GARTATRO.Utils.Collections
 
 			OnChanging(new EventArgs());
 
-			StringListItem i = new StringListItem(s, null);
-			_list.Add(i);
+			StringListItem item = new StringListItem(s, null);
+			_list.Add(item);
 			// List.Sort is unstable, so items that compare equal may change their relative order
 			// on each add.
 			if (_sorted) _list.Sort(new StringListComparer(!_caseS));
@@ -979,7 +979,7 @@ namespace GARTATRO.Utils.Collections
 			OnChanged(new EventArgs());
 			// The index is looked up after the sort, by reference, so it is the item's sorted
 			// position.
-			return _list.IndexOf(i);
+			return _list.IndexOf(item);
 		}
 		#endregion
 
@@ -997,12 +997,12 @@ namespace GARTATRO.Utils.Collections
 
 			OnChanging(new EventArgs());
 
-			StringListItem i = new StringListItem(s, obj);
-			_list.Add(i);
+			StringListItem item = new StringListItem(s, obj);
+			_list.Add(item);
 			if (_sorted) _list.Sort(new StringListComparer(!_caseS));
 
 			OnChanged(new EventArgs());
-			return _list.IndexOf(i);
+			return _list.IndexOf(item);
 		}
 		#endregion
 
